@@ -243,6 +243,11 @@ public class GameManager : MonoBehaviour {
 			
 			fail ();
 		}
+		// Both sides out of bullets with nobody beaten is a draw.
+		if (playerbullet <= 0 && enemybullet <= 0 && score < Menu.xscore && healt > 0 && drawpanel.activeSelf == false)
+		{
+			Invoke ("drwdwly", 1);
+		}
 		playerbullettext.text = playerbullet.ToString ();
 		enemybullettext.text = enemybullet.ToString ();
 
@@ -317,6 +322,7 @@ public class GameManager : MonoBehaviour {
 		if (Input.GetMouseButtonDown (0)) {
 
 				GameObject bll = Instantiate (bullet, bulletpos[Menu.cureentplayer].transform.position, bulletpos[Menu.cureentplayer].transform.rotation) as GameObject;
+				playerbullet--;
 			}
 		
 	}

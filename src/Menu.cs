@@ -313,12 +313,6 @@ public ScrollRect LevelRect;
 	}
 	public void inapid()
 	{
-		for (int i = 1; i < 10; i++)
-		{
-			if (PlayerPrefs.GetInt ("guns" + i) >= 1) {
-				gunns.transform.GetChild (i).GetChild (1).gameObject.SetActive (false);
-			}
-		}
 		PlayerPrefs.SetInt ("guns1", 1);
 		PlayerPrefs.SetInt ("guns2", 1);
 		PlayerPrefs.SetInt ("guns3", 1);
@@ -328,6 +322,12 @@ public ScrollRect LevelRect;
 		PlayerPrefs.SetInt ("guns7", 1);
 		PlayerPrefs.SetInt ("guns8", 1);
 		PlayerPrefs.SetInt ("guns9", 1);
+		for (int i = 1; i < 10; i++)
+		{
+			if (PlayerPrefs.GetInt ("guns" + i) >= 1) {
+				gunns.transform.GetChild (i).GetChild (1).gameObject.SetActive (false);
+			}
+		}
 	
 	}
 
@@ -335,14 +335,14 @@ public ScrollRect LevelRect;
 
 	public void inapplayers()
 	{
+		PlayerPrefs.SetInt ("player1", 1);
+		PlayerPrefs.SetInt ("player2", 1);
 		for (int i = 1; i < 3; i++)
 		{
 			if (PlayerPrefs.GetInt ("player" + i) >= 1) {
 				plyer.transform.GetChild (i).GetChild (0).gameObject.SetActive (false);
 			}
 		}
-		PlayerPrefs.SetInt ("player1", 1);
-		PlayerPrefs.SetInt ("player2", 1);
 
 	}
 
