@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// The enemy's return fire. Disabled in the scene until GameManager enables it on the player's first
-/// shot; from then on it fires the bullet from bulletpos every firerate seconds while ishooting is
+/// The enemy's return fire. Disabled in the scene until GameManager enables it once the player may
+/// fire; from then on it fires the bullet from bulletpos every firerate seconds while ishooting is
 /// set and GameManager.ins.enemybullet is above 0, taking one bullet a shot.
 /// </summary>
 public class EnemyController : MonoBehaviour {

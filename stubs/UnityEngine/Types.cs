@@ -192,7 +192,7 @@ namespace UnityEngine
 		}
 	}
 
-	public enum RigidbodyConstraints2D { None = 0, FreezePositionX = 1, FreezePositionY = 2, FreezeRotation = 4, FreezeAll = 7 }
+	public enum RigidbodyConstraints2D { None = 0, FreezePositionY = 2, FreezeAll = 7 }
 
 	public class Rigidbody2D : Component
 	{
