@@ -23,6 +23,7 @@ public abstract class Play
 		Time.timeScale = 1;
 		Engine.quit = false;
 		Input.mousePosition = default;
+		// Twice: lets go of a button held by the last test, then clears that let-go.
 		Input.SetMouseButton(false);
 		Input.SetMouseButton(false);
 		Console.SetOut(output);
