@@ -208,8 +208,9 @@ public static class Scenes
 		GameObject popup = Picture(name, null);
 		GameObject catcher = Make("catcher", popup);
 		catcher.AddComponent<destyer>();
-		catcher.AddComponent<CircleCollider2D>().isTrigger = true;
-		catcher.GetComponent<CircleCollider2D>().radius = 0.1f;
+		CircleCollider2D trigger = catcher.AddComponent<CircleCollider2D>();
+		trigger.isTrigger = true;
+		trigger.radius = 0.1f;
 		Engine.Prefab(popup);
 		return popup;
 	}
