@@ -37,8 +37,6 @@ public class Bullet : MonoBehaviour
         if (obj.collider.tag == ("left"))
         {
             
-            // This branch clears isSlomo first, unlike the others, which test it after the damage.
-            GameManager.isSlomo = false;
             obj.collider.GetComponent<Rigidbody2D>().constraints=RigidbodyConstraints2D.None;
             // Setting None and then FreezePositionY leaves only FreezePositionY; constraints are
             // replaced, not combined.
@@ -64,12 +62,18 @@ public class Bullet : MonoBehaviour
             GameManager.ins.hitaudio.GetComponent<AudioSource>().Play();
             GameManager.ins.score+=2;
             GameManager.ins.temmp1.Add(Instantiate(GameManager.ins.scoreimages[1], obj.transform.position, Quaternion.identity) as GameObject);
+            // The limb is already loosened above, so a killing hit here only stops enemy shooting.
+            if (GameManager.isSlomo && GameManager.ins.Enemyhealt<=0)
+            {
+                EnemyController.ishooting = false;
+            }
+            // A limb hit ends slow motion once its own kill check has run, unlike the others.
+            GameManager.isSlomo = false;
 
         }
         else if (obj.collider.tag == ("right"))
         {
             
-            GameManager.isSlomo = false;
             obj.collider.GetComponent<Rigidbody2D>().constraints = RigidbodyConstraints2D.None;
             obj.collider.GetComponent<Rigidbody2D>().constraints = RigidbodyConstraints2D.FreezePositionY;
             obj.collider.GetComponent<SpriteRenderer>().sprite = GameManager.ins.Enimedamages[GameManager.currentenmey].Esprites[4];
@@ -103,6 +107,7 @@ public class Bullet : MonoBehaviour
                 obj.transform.parent.GetChild(3).GetComponent<Rigidbody2D>().constraints = RigidbodyConstraints2D.FreezePositionY;
                
             }
+            GameManager.isSlomo = false;
         }
         else if (obj.collider.tag == ("arm"))
         {

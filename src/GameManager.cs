@@ -231,14 +231,15 @@ public class GameManager : MonoBehaviour {
 		cointcounttext.text =string.Empty +  PlayerPrefs.GetInt ("coin").ToString ();
 
 		// This stays true every frame after the score is reached, so complete is invoked again
-		// each frame. L_complete guards against showing the panel twice.
+		// each frame; complete acts on its first call only.
 		if (score >= Menu.xscore && completepanel.activeSelf ==false)
 		{
 			EnemyController.ishooting = false;
 			ishooting = false;
 			Invoke ("complete", 1);
 		}
-		if (healt <= 0)
+		// Health stays at 0 or less, so fail runs once and again only if L_fail showed no panel.
+		if (healt <= 0 && failpanel.activeSelf == false && !IsInvoking ("L_fail"))
 		{
 			
 			fail ();
@@ -359,6 +360,8 @@ public class GameManager : MonoBehaviour {
 
 	public void complete()
 	{
+		if (isCompleted)
+			return;
 		bgsound.GetComponent<AudioSource> ().gameObject.SetActive (false);
 		hitaudio.GetComponent<AudioSource> ().gameObject.SetActive (false);
 		deathaudio.GetComponent<AudioSource> ().Play ();

@@ -104,18 +104,20 @@ public class DuelTests : Play
 	}
 
 	[Theory]
-	[InlineData(false)]
-	[InlineData(true)]
-	public void AKillingHitStopsTheEnemyUnlessALegWasHitFirst(bool legFirst)
+	[InlineData("body", false)]
+	[InlineData("body", true)]
+	[InlineData("right", false)]
+	[InlineData("left", false)]
+	public void AKillingHitStopsTheEnemyUnlessALegWasHitFirst(string killer, bool legFirst)
 	{
 		GameManager g = Duel();
 		if (legFirst)
 			Hit("left");
-		g.Enemyhealt = 5;
-		GameObject body = Hit("body");
+		g.Enemyhealt = 2;
+		GameObject part = Hit(killer);
 		Assert.Equal(legFirst, EnemyController.ishooting);
-		Assert.Equal(RigidbodyConstraints2D.None, body.transform.parent.GetChild(2).GetComponent<Rigidbody2D>().constraints);
-		Assert.Equal(RigidbodyConstraints2D.FreezePositionY, body.transform.parent.GetChild(4).GetComponent<Rigidbody2D>().constraints);
+		Assert.Equal(RigidbodyConstraints2D.None, part.transform.parent.GetChild(2).GetComponent<Rigidbody2D>().constraints);
+		Assert.Equal(RigidbodyConstraints2D.FreezePositionY, part.transform.parent.GetChild(4).GetComponent<Rigidbody2D>().constraints);
 	}
 
 	[Fact]
@@ -236,6 +238,7 @@ public class DuelTests : Play
 		Do("wait 1.1");
 		Assert.True(g.failpanel.activeSelf);
 		Assert.Equal(0, Time.timeScale);
+		Assert.False(g.IsInvoking("L_fail"));
 	}
 
 	[Fact]

@@ -27,6 +27,7 @@ namespace UnityEngine
 			public GameObject owner;
 			public float time;
 			public Action action;
+			public string method;
 		}
 
 		/// <summary>Swaps in scene index, as its builder makes it, wakes its active objects and starts their scripts.</summary>

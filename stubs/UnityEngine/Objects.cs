@@ -120,8 +120,10 @@ namespace UnityEngine
 		/// <summary>Calls the named method after time seconds of scaled time.</summary>
 		public void Invoke(string methodName, float time)
 		{
-			Engine.timers.Add(new Engine.Timer { owner = gameObject, time = time, action = () => Send(methodName) });
+			Engine.timers.Add(new Engine.Timer { owner = gameObject, time = time, action = () => Send(methodName), method = methodName });
 		}
+
+		public bool IsInvoking(string methodName) => Engine.timers.Exists(t => t.owner == gameObject && t.method == methodName);
 
 		public static void print(object message) => Console.WriteLine(message);
 
