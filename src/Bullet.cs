@@ -41,7 +41,7 @@ public class Bullet : MonoBehaviour
             // Setting None and then FreezePositionY leaves only FreezePositionY; constraints are
             // replaced, not combined.
             obj.collider.GetComponent<Rigidbody2D>().constraints = RigidbodyConstraints2D.FreezePositionY;
-            obj.collider.GetComponent<SpriteRenderer>().sprite = GameManager.ins.Enimedamages[GameManager.currentenmey].Esprites[5];
+            obj.collider.GetComponent<SpriteRenderer>().sprite = GameManager.ins.Enimedamages[GameManager.currentenemy].Esprites[5];
             GameObject obj1 = Instantiate(GameManager.ins.eblood, obj.transform.position, obj.transform.rotation) as GameObject;
             // Assumes the hit part's parent has at least six children, each with a Rigidbody2D;
             // fewer throws. After unfreezing all, children 3 and 4 are pinned on Y again.
@@ -76,7 +76,7 @@ public class Bullet : MonoBehaviour
             
             obj.collider.GetComponent<Rigidbody2D>().constraints = RigidbodyConstraints2D.None;
             obj.collider.GetComponent<Rigidbody2D>().constraints = RigidbodyConstraints2D.FreezePositionY;
-            obj.collider.GetComponent<SpriteRenderer>().sprite = GameManager.ins.Enimedamages[GameManager.currentenmey].Esprites[4];
+            obj.collider.GetComponent<SpriteRenderer>().sprite = GameManager.ins.Enimedamages[GameManager.currentenemy].Esprites[4];
             GameObject obj1=Instantiate(GameManager.ins.eblood, obj.transform.position,obj.transform.rotation) as GameObject;
             GameManager.ins.hitaudio.GetComponent<AudioSource>().Play();
             for (int i = 0; i < 6; i++)
@@ -98,7 +98,7 @@ public class Bullet : MonoBehaviour
                 EnemyController.ishooting = false;
                 obj.collider.GetComponent<Rigidbody2D>().constraints = RigidbodyConstraints2D.None;
                 obj.collider.GetComponent<Rigidbody2D>().constraints = RigidbodyConstraints2D.FreezePositionY;
-                obj.collider.GetComponent<SpriteRenderer>().sprite = GameManager.ins.Enimedamages[GameManager.currentenmey].Esprites[4];
+                obj.collider.GetComponent<SpriteRenderer>().sprite = GameManager.ins.Enimedamages[GameManager.currentenemy].Esprites[4];
                 for (int i = 0; i < 6; i++)
                 {
                     obj.transform.parent.GetChild(i).GetComponent<Rigidbody2D>().constraints = RigidbodyConstraints2D.None;
@@ -112,7 +112,7 @@ public class Bullet : MonoBehaviour
         else if (obj.collider.tag == ("arm"))
         {
 
-            obj.collider.GetComponent<SpriteRenderer>().sprite = GameManager.ins.Enimedamages[GameManager.currentenmey].Esprites[3];
+            obj.collider.GetComponent<SpriteRenderer>().sprite = GameManager.ins.Enimedamages[GameManager.currentenemy].Esprites[3];
             GameObject obj1 = Instantiate(GameManager.ins.eblood, obj.transform.position, obj.transform.rotation) as GameObject;
             GameManager.ins.hitaudio.GetComponent<AudioSource>().Play();
             GameManager.ins.Enemyhealt = GameManager.ins.Enemyhealt - 2;
@@ -156,12 +156,12 @@ public class Bullet : MonoBehaviour
             // or head hit uses sprite 1 or 0, later ones use sprite 6.
             if (GameManager.Eischest == false)
                 {
-                             obj.transform.parent.GetChild(5).GetComponent<SpriteRenderer>().sprite = GameManager.ins.Enimedamages[GameManager.currentenmey].Esprites[1];
+                             obj.transform.parent.GetChild(5).GetComponent<SpriteRenderer>().sprite = GameManager.ins.Enimedamages[GameManager.currentenemy].Esprites[1];
                              GameManager.Eischest = true;
                 }
                 else
                 {
-                    obj.transform.parent.GetChild(5).GetComponent<SpriteRenderer>().sprite = GameManager.ins.Enimedamages[GameManager.currentenmey].Esprites[6];
+                    obj.transform.parent.GetChild(5).GetComponent<SpriteRenderer>().sprite = GameManager.ins.Enimedamages[GameManager.currentenemy].Esprites[6];
                 }
             
             
@@ -206,12 +206,12 @@ public class Bullet : MonoBehaviour
             if (GameManager.Eischest == false)
             {
 
-                obj.transform.parent.GetChild(5).GetComponent<SpriteRenderer>().sprite = GameManager.ins.Enimedamages[GameManager.currentenmey].Esprites[0];
+                obj.transform.parent.GetChild(5).GetComponent<SpriteRenderer>().sprite = GameManager.ins.Enimedamages[GameManager.currentenemy].Esprites[0];
                 GameManager.Eischest = true;
             }
             else
             {
-                 obj.transform.parent.GetChild(5).GetComponent<SpriteRenderer>().sprite = GameManager.ins.Enimedamages[GameManager.currentenmey].Esprites[6];
+                 obj.transform.parent.GetChild(5).GetComponent<SpriteRenderer>().sprite = GameManager.ins.Enimedamages[GameManager.currentenemy].Esprites[6];
 
             }
             print(GameManager.ins.headshot);
@@ -244,7 +244,7 @@ public class Bullet : MonoBehaviour
         else if (obj.collider.tag == ("ehips"))
         {
             GameManager.ins.hitaudio.GetComponent<AudioSource>().Play();
-            obj.collider.GetComponent<SpriteRenderer>().sprite = GameManager.ins.Enimedamages[GameManager.currentenmey].Esprites[2];
+            obj.collider.GetComponent<SpriteRenderer>().sprite = GameManager.ins.Enimedamages[GameManager.currentenemy].Esprites[2];
             GameObject obj1=Instantiate(GameManager.ins.eblood, obj.transform.position, obj.transform.rotation) as GameObject;
             GameManager.ins.Enemyhealt = GameManager.ins.Enemyhealt - 5;
             GameManager.ins.score+=5;
@@ -265,7 +265,7 @@ public class Bullet : MonoBehaviour
         else if(obj.collider.tag==("lefte"))
         {
             // Player hits lower healt and set player sprites from playerdamages indexed by
-            // Menu.cureentplayer; they never add score or coins.
+            // Menu.currentplayer; they never add score or coins.
             GameManager.ins.isdown = true;
             GameObject b = Instantiate(GameManager.ins.armblood, obj.transform.position+new Vector3(0f,0f,-0.1f), obj.transform.rotation) as GameObject;
             // The blood is parented to the body so it moves with the loosened ragdoll.
@@ -276,7 +276,7 @@ public class Bullet : MonoBehaviour
                 obj.transform.parent.GetChild(i).GetComponent<Rigidbody2D>().constraints = RigidbodyConstraints2D.None;
             }
             GameManager.ins.healt = GameManager.ins.healt - 15;
-            obj.collider.GetComponent<SpriteRenderer>().sprite = GameManager.ins.playerdamages[Menu.cureentplayer].sprites[4];
+            obj.collider.GetComponent<SpriteRenderer>().sprite = GameManager.ins.playerdamages[Menu.currentplayer].sprites[4];
             GameManager.ins.hitaudio.GetComponent<AudioSource>().Play();
            
         }
@@ -290,12 +290,12 @@ public class Bullet : MonoBehaviour
                 }
                 GameManager.ins.healt = GameManager.ins.healt - 15;
                 GameManager.ins.hitaudio.GetComponent<AudioSource>().Play();
-                obj.collider.GetComponent<SpriteRenderer>().sprite = GameManager.ins.playerdamages[Menu.cureentplayer].sprites[5];
+                obj.collider.GetComponent<SpriteRenderer>().sprite = GameManager.ins.playerdamages[Menu.currentplayer].sprites[5];
         }
         else if(obj.collider.tag==("arme"))
         {
 
-            obj.collider.GetComponent<SpriteRenderer>().sprite = GameManager.ins.playerdamages[Menu.cureentplayer].sprites[3];
+            obj.collider.GetComponent<SpriteRenderer>().sprite = GameManager.ins.playerdamages[Menu.currentplayer].sprites[3];
             GameManager.ins.hitaudio.GetComponent<AudioSource>().Play();
       
             GameManager.ins.healt = GameManager.ins.healt - 10;
@@ -323,20 +323,20 @@ public class Bullet : MonoBehaviour
             // and parents the blood, later hits use sprite 1 and leave the blood unparented.
             if (!GameManager.ischest)
             {
-                obj.collider.GetComponent<SpriteRenderer>().sprite = GameManager.ins.playerdamages[Menu.cureentplayer].sprites[0];
+                obj.collider.GetComponent<SpriteRenderer>().sprite = GameManager.ins.playerdamages[Menu.currentplayer].sprites[0];
                 GameObject b = Instantiate(GameManager.ins.faceblood, obj.transform.position + new Vector3(0f, 0f, -0.1f), obj.transform.rotation) as GameObject;
                 b.transform.parent = obj.transform.parent;
             }
             else
             {
-                obj.collider.GetComponent<SpriteRenderer>().sprite = GameManager.ins.playerdamages[Menu.cureentplayer].sprites[1];
+                obj.collider.GetComponent<SpriteRenderer>().sprite = GameManager.ins.playerdamages[Menu.currentplayer].sprites[1];
                 GameObject b = Instantiate(GameManager.ins.faceblood, obj.transform.position + new Vector3(0f, 0f, -0.1f), obj.transform.rotation) as GameObject;
             }
             GameManager.ischest = true;
         }
         else if(obj.collider.tag==("hips"))
         {
-            obj.collider.GetComponent<SpriteRenderer>().sprite = GameManager.ins.playerdamages[Menu.cureentplayer].sprites[2];
+            obj.collider.GetComponent<SpriteRenderer>().sprite = GameManager.ins.playerdamages[Menu.currentplayer].sprites[2];
             GameManager.ins.healt = GameManager.ins.healt -20;
             GameManager.ins.hitaudio.GetComponent<AudioSource>().Play();
 

@@ -54,7 +54,7 @@ public class GameManager : MonoBehaviour {
 	public Button pause;
 	public bool ifpaused;
 	public static bool islevelcompleted;
-	public static int currentenmey;
+	public static int currentenemy;
 
 	public static bool ishooting=true;
 	public static bool ischest;
@@ -126,18 +126,18 @@ public class GameManager : MonoBehaviour {
 		}
 		// Only indices 0 to 2 activate a player. Any other stored value leaves all three as they
 		// are in the scene.
-		if (Menu.cureentplayer == 0)
+		if (Menu.currentplayer == 0)
 		{
 			player1.SetActive (true);
 			player2.SetActive (false);
 			player3.SetActive (false);
 		} 
-		else if (Menu.cureentplayer == 1)
+		else if (Menu.currentplayer == 1)
 		{
 			player2.SetActive (true);
 			player1.SetActive (false);
 			player3.SetActive (false);
-		} else if (Menu.cureentplayer == 2) 
+		} else if (Menu.currentplayer == 2) 
 		{
 			player3.SetActive (true);
 			player2.SetActive (false);
@@ -153,8 +153,8 @@ public class GameManager : MonoBehaviour {
 		lookPos = Camera.main.ScreenToWorldPoint (Input.mousePosition);
 		// The upper bound is exclusive, so this picks child 0, 1 or 2. enemies must have at least
 		// three children.
-		currentenmey = Random.Range (0, 3);
-		enemy = enemies.transform.GetChild (currentenmey).gameObject;
+		currentenemy = Random.Range (0, 3);
+		enemy = enemies.transform.GetChild (currentenemy).gameObject;
 		enemy.SetActive(true);
 		// Levels are numbered from 1 and children from 0, so level 1 shows child 0.
 		bg.transform.GetChild (Menu.currentlevel - 1).gameObject.SetActive (true);
@@ -183,13 +183,13 @@ public class GameManager : MonoBehaviour {
 			
 		// Only the bottom two thirds of the screen count as aim and fire input, since mouse
 		// coordinates start at the bottom-left. Presses above that do nothing.
-		Rect gojRect = new Rect(0, 0, Screen.width, Screen.height/1.5f);
+		Rect inputRect = new Rect(0, 0, Screen.width, Screen.height/1.5f);
 
 			// Lowers the aim by half a unit while isdown is set. The minus 90 below turns the
 			// sprite so its up axis, not its right axis, points along the aim.
-			Vector3 moveDir = (Camera.main.ScreenToWorldPoint (Input.mousePosition) - targetTransform[Menu.cureentplayer].position+(isdown==true? new Vector3 (0,0.5f,0):Vector3.zero)).normalized ;
+			Vector3 moveDir = (Camera.main.ScreenToWorldPoint (Input.mousePosition) - targetTransform[Menu.currentplayer].position+(isdown==true? new Vector3 (0,0.5f,0):Vector3.zero)).normalized ;
 			float angle = Mathf.Atan2(moveDir.y, moveDir.x) * Mathf.Rad2Deg;
-			targetTransform[Menu.cureentplayer].rotation = Quaternion.Euler(0, 0, angle - 90);
+			targetTransform[Menu.currentplayer].rotation = Quaternion.Euler(0, 0, angle - 90);
 		
 		healtimage.GetComponent<Image> ().fillAmount = healt / 100;
 		enemyhealthimage.GetComponent<Image> ().fillAmount = Enemyhealt / 100;
@@ -197,7 +197,7 @@ public class GameManager : MonoBehaviour {
 
 	// Holding counts timer down at double speed, so 3 units take 1.5 seconds. Releasing before it
 	// reaches 0 starts the countdown over.
-	if(timer>0 && gojRect.Contains(Input.mousePosition) && pause1.activeSelf==false) {
+	if(timer>0 && inputRect.Contains(Input.mousePosition) && pause1.activeSelf==false) {
 
 			if (Input.GetMouseButton (0)) {
 				countime.SetActive(true);
@@ -215,7 +215,7 @@ public class GameManager : MonoBehaviour {
 				pausepanel.SetActive(true);
 			}
 		}
-	else if (Input.GetMouseButton (0) && gojRect.Contains(Input.mousePosition) && pause1.activeSelf==false &&isCompleted==false && playerbullet >0 && ishootdelayed==false) {
+	else if (Input.GetMouseButton (0) && inputRect.Contains(Input.mousePosition) && pause1.activeSelf==false &&isCompleted==false && playerbullet >0 && ishootdelayed==false) {
 
 
 				if (ishooting) {
@@ -284,7 +284,7 @@ public class GameManager : MonoBehaviour {
 		else  if (bnam == "pause") {
 			// Pausing sets the time scale to 0. Invoke uses scaled time, so resume sets the scale
 			// back to 1 in the same call, which lets the 0.05 s paud callback run.
-			pasad ();
+			showpauseads ();
 			ifpaused = true;
 			Time.timeScale = 0;
 			pause1.SetActive (true);
@@ -301,7 +301,7 @@ public class GameManager : MonoBehaviour {
 
 }
 
-	void pasad()
+	void showpauseads()
 	{
 		AdsManager.Instance.PauseAd_Unity_Heyzapp_admob_applovin_Startapp();
 		AdsManager.Instance.ShowBannerAtTop();
@@ -322,7 +322,7 @@ public class GameManager : MonoBehaviour {
 		// down. Holding the button does not keep firing.
 		if (Input.GetMouseButtonDown (0)) {
 
-				GameObject bll = Instantiate (bullet, bulletpos[Menu.cureentplayer].transform.position, bulletpos[Menu.cureentplayer].transform.rotation) as GameObject;
+				GameObject bll = Instantiate (bullet, bulletpos[Menu.currentplayer].transform.position, bulletpos[Menu.currentplayer].transform.rotation) as GameObject;
 				playerbullet--;
 			}
 		

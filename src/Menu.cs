@@ -22,7 +22,7 @@ public class Menu : MonoBehaviour {
 	GameObject pr;
 	public static bool issound=true;
 	public static int gunindex;
-	public static int cureentplayer;
+	public static int currentplayer;
 	public static int currentlevel=1;
 
 	public Text coinvalue;
@@ -67,10 +67,10 @@ public ScrollRect LevelRect;
 
 
 
-		cureentplayer = PlayerPrefs.GetInt ("player");
-		plyer.transform.GetChild (cureentplayer).GetComponent<Button> ().interactable = false;
-		lastbutton1 = plyer.transform.GetChild (cureentplayer).gameObject;
-		player.sprite = players [cureentplayer];
+		currentplayer = PlayerPrefs.GetInt ("player");
+		plyer.transform.GetChild (currentplayer).GetComponent<Button> ().interactable = false;
+		lastbutton1 = plyer.transform.GetChild (currentplayer).gameObject;
+		player.sprite = players [currentplayer];
 
 		coinvalue.text = PlayerPrefs.GetInt ("coin").ToString ();
 		coinvalue1.text = PlayerPrefs.GetInt ("coin").ToString ();
@@ -139,7 +139,7 @@ public ScrollRect LevelRect;
 		}
 		else if (name == "1") {
 			player.sprite = players[0];
-			cureentplayer = 0;
+			currentplayer = 0;
 			lastbutton1.GetComponent<Button> ().interactable = true;
 			// The button just pressed becomes the disabled current one, and the previous one
 			// becomes clickable again.
@@ -150,7 +150,7 @@ public ScrollRect LevelRect;
 		}
 		else if (name == "2") {
 			player.sprite = players[1];
-			cureentplayer = 1;
+			currentplayer = 1;
 			lastbutton1.GetComponent<Button> ().interactable = true;
 			lastbutton1 = UnityEngine.EventSystems.EventSystem.current.currentSelectedGameObject;
 			UnityEngine.EventSystems.EventSystem.current.currentSelectedGameObject.GetComponent<Button> ().interactable = false;
@@ -159,7 +159,7 @@ public ScrollRect LevelRect;
 		}
 		else if (name == "3") {
 			player.sprite = players[2];
-			cureentplayer = 2;
+			currentplayer = 2;
 			lastbutton1.GetComponent<Button> ().interactable = true;
 			lastbutton1 = UnityEngine.EventSystems.EventSystem.current.currentSelectedGameObject;
 			UnityEngine.EventSystems.EventSystem.current.currentSelectedGameObject.GetComponent<Button> ().interactable = false;
@@ -269,32 +269,32 @@ public ScrollRect LevelRect;
 
 	public void p2()
 	{
-		cureentplayer = 1;
+		currentplayer = 1;
 	}
 	public void p3()
 	{
-		cureentplayer = 2;
+		currentplayer = 2;
 	}
 	/// <summary>
-	/// Buys whichever player cureentplayer currently points to. p2 and p3 set it before the
+	/// Buys whichever player currentplayer currently points to. p2 and p3 set it before the
 	/// purchase.
 	/// </summary>
 	public void buy_plyr( int pr)
 	{if (PlayerPrefs.GetInt ("coin") >= pr) {
 
-			PlayerPrefs.SetInt ("player" + cureentplayer , 1);
+			PlayerPrefs.SetInt ("player" + currentplayer , 1);
 			PlayerPrefs.SetInt ("coin", PlayerPrefs.GetInt ("coin") - pr);
 			coinvalue1.text =PlayerPrefs.GetInt ("coin").ToString ();
-			plyer.transform.GetChild (cureentplayer).GetChild (0).gameObject.SetActive (false);
+			plyer.transform.GetChild (currentplayer).GetChild (0).gameObject.SetActive (false);
 
-		PlayerPrefs.SetInt ("player", cureentplayer);
+		PlayerPrefs.SetInt ("player", currentplayer);
 
 
 		lastbutton1.GetComponent<Button> ().interactable = true;
-		lastbutton1 = plyer.transform.GetChild (cureentplayer).gameObject;
-		plyer.transform.GetChild (cureentplayer).GetComponent<Button> ().interactable = false;
+		lastbutton1 = plyer.transform.GetChild (currentplayer).gameObject;
+		plyer.transform.GetChild (currentplayer).GetComponent<Button> ().interactable = false;
 
-		player.sprite = players [cureentplayer];
+		player.sprite = players [currentplayer];
 
 
 		} else{

@@ -16,7 +16,7 @@ public class DuelTests : Play
 		Assert.False(g.player1.activeSelf || g.player3.activeSelf);
 		Assert.Same(g.guns[3], g.player2.transform.GetChild(3).GetComponent<SpriteRenderer>().sprite);
 		Assert.Single(Enumerable.Range(0, 3), i => g.enemies.transform.GetChild(i).gameObject.activeSelf);
-		Assert.True(g.enemies.transform.GetChild(GameManager.currentenmey).gameObject.activeSelf);
+		Assert.True(g.enemies.transform.GetChild(GameManager.currentenemy).gameObject.activeSelf);
 		Assert.True(g.bg.transform.GetChild(0).gameObject.activeSelf);
 		Assert.True(g.text.transform.GetChild(0).gameObject.activeSelf);
 		Assert.True(g.text.activeSelf);
@@ -57,7 +57,7 @@ public class DuelTests : Play
 	{
 		GameManager g = Duel();
 		CountDown();
-		Assert.True(g.enemies.transform.GetChild(GameManager.currentenmey).GetComponent<EnemyController>().enabled);
+		Assert.True(g.enemies.transform.GetChild(GameManager.currentenemy).GetComponent<EnemyController>().enabled);
 		Do("mouse 425 355", "down", "up");
 		GameObject bullet = Assert.Single(Engine.objects, o => o.name == "bullet(Clone)");
 		Assert.Equal(g.bulletpos[0].right.y, bullet.transform.right.y, 3);
@@ -80,7 +80,7 @@ public class DuelTests : Play
 		Assert.Equal(10, g.score);
 		Assert.Equal(90, g.Enemyhealt);
 		Assert.Equal(2, PlayerPrefs.GetInt("coin"));
-		Assert.Same(g.Enimedamages[GameManager.currentenmey].Esprites[0], GameObject.FindGameObjectWithTag("body").GetComponent<SpriteRenderer>().sprite);
+		Assert.Same(g.Enimedamages[GameManager.currentenemy].Esprites[0], GameObject.FindGameObjectWithTag("body").GetComponent<SpriteRenderer>().sprite);
 	}
 
 	[Theory]
@@ -96,7 +96,7 @@ public class DuelTests : Play
 		Assert.Equal(100 - loss, g.Enemyhealt);
 		Assert.Equal(loss, g.score);
 		Assert.Equal(coins, g.coincount);
-		Sprite[] sprites = g.Enimedamages[GameManager.currentenmey].Esprites;
+		Sprite[] sprites = g.Enimedamages[GameManager.currentenemy].Esprites;
 		Assert.Same(sprite < 0 ? sprites[1] : sprites[sprite], (sprite < 0 ? part.transform.parent.GetChild(5) : part.transform).GetComponent<SpriteRenderer>().sprite);
 		Assert.Equal(loosens, part.transform.parent.GetChild(2).GetComponent<Rigidbody2D>().constraints == RigidbodyConstraints2D.None);
 		Assert.Equal(coins / 2, g.temmp.Count);
@@ -172,7 +172,7 @@ public class DuelTests : Play
 		Assert.Same(g.playerdamages[0].sprites[1], bodie.GetComponent<SpriteRenderer>().sprite);
 		GameObject head = Hit("head");
 		Hit("body");
-		Assert.Same(g.Enimedamages[GameManager.currentenmey].Esprites[6], head.transform.parent.GetChild(5).GetComponent<SpriteRenderer>().sprite);
+		Assert.Same(g.Enimedamages[GameManager.currentenemy].Esprites[6], head.transform.parent.GetChild(5).GetComponent<SpriteRenderer>().sprite);
 	}
 
 	[Fact]

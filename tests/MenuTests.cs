@@ -79,7 +79,7 @@ public class MenuTests : Play
 	{
 		Menu m = Menu.ins;
 		Do("click play", "click 3");
-		Assert.Equal(2, Menu.cureentplayer);
+		Assert.Equal(2, Menu.currentplayer);
 		Assert.Same(m.players[2], m.player.sprite);
 		Assert.Equal(2, PlayerPrefs.GetInt("player"));
 		Assert.False(ButtonOf(m.plyer, 2).interactable);
