@@ -42,7 +42,7 @@ public class Bullet : MonoBehaviour
             // replaced, not combined.
             obj.collider.GetComponent<Rigidbody2D>().constraints = RigidbodyConstraints2D.FreezePositionY;
             obj.collider.GetComponent<SpriteRenderer>().sprite = GameManager.ins.Enimedamages[GameManager.currentenemy].Esprites[5];
-            GameObject obj1 = Instantiate(GameManager.ins.eblood, obj.transform.position, obj.transform.rotation) as GameObject;
+            Instantiate(GameManager.ins.eblood, obj.transform.position, obj.transform.rotation);
             // Assumes the hit part's parent has at least six children, each with a Rigidbody2D;
             // fewer throws. After unfreezing all, children 3 and 4 are pinned on Y again.
             for (int i = 0;i < 6; i++ )
@@ -57,11 +57,11 @@ public class Bullet : MonoBehaviour
             PlayerPrefs.SetInt("coin", GameManager.ins.coincount);
             // Spawned coin and score popups are kept in temmp and temmp1, so whoever clears those
             // lists owns their cleanup.
-            GameManager.ins.temmp.Add(Instantiate(GameManager.ins.coin, obj.transform.position, Quaternion.identity) as GameObject);
+            GameManager.ins.temmp.Add(Instantiate(GameManager.ins.coin, obj.transform.position, Quaternion.identity));
             GameManager.ins.Enemyhealt = GameManager.ins.Enemyhealt - 2;
             GameManager.ins.hitaudio.GetComponent<AudioSource>().Play();
             GameManager.ins.score+=2;
-            GameManager.ins.temmp1.Add(Instantiate(GameManager.ins.scoreimages[1], obj.transform.position, Quaternion.identity) as GameObject);
+            GameManager.ins.temmp1.Add(Instantiate(GameManager.ins.scoreimages[1], obj.transform.position, Quaternion.identity));
             // The limb is already loosened above, so a killing hit here only stops enemy shooting.
             if (GameManager.isSlomo && GameManager.ins.Enemyhealt<=0)
             {
@@ -77,7 +77,7 @@ public class Bullet : MonoBehaviour
             obj.collider.GetComponent<Rigidbody2D>().constraints = RigidbodyConstraints2D.None;
             obj.collider.GetComponent<Rigidbody2D>().constraints = RigidbodyConstraints2D.FreezePositionY;
             obj.collider.GetComponent<SpriteRenderer>().sprite = GameManager.ins.Enimedamages[GameManager.currentenemy].Esprites[4];
-            GameObject obj1=Instantiate(GameManager.ins.eblood, obj.transform.position,obj.transform.rotation) as GameObject;
+            Instantiate(GameManager.ins.eblood, obj.transform.position,obj.transform.rotation);
             GameManager.ins.hitaudio.GetComponent<AudioSource>().Play();
             for (int i = 0; i < 6; i++)
             {
@@ -86,10 +86,10 @@ public class Bullet : MonoBehaviour
             obj.transform.parent.GetChild(4).GetComponent<Rigidbody2D>().constraints = RigidbodyConstraints2D.FreezePositionY;
             obj.transform.parent.GetChild(3).GetComponent<Rigidbody2D>().constraints = RigidbodyConstraints2D.FreezePositionY;
             GameManager.ins.coincount = GameManager.ins.coincount + 2;
-            GameManager.ins.temmp.Add(Instantiate(GameManager.ins.coin, obj.transform.position, Quaternion.identity) as GameObject);
+            GameManager.ins.temmp.Add(Instantiate(GameManager.ins.coin, obj.transform.position, Quaternion.identity));
             GameManager.ins.Enemyhealt = GameManager.ins.Enemyhealt - 2;
             GameManager.ins.score+=2;
-            GameManager.ins.temmp1.Add(Instantiate(GameManager.ins.scoreimages[1], obj.transform.position, Quaternion.identity) as GameObject);
+            GameManager.ins.temmp1.Add(Instantiate(GameManager.ins.scoreimages[1], obj.transform.position, Quaternion.identity));
             // The ragdoll release and stop of enemy shooting need both slow motion on and health
             // at or below zero; the same check repeats in the later enemy branches.
             if (GameManager.isSlomo && GameManager.ins.Enemyhealt<=0)
@@ -113,14 +113,14 @@ public class Bullet : MonoBehaviour
         {
 
             obj.collider.GetComponent<SpriteRenderer>().sprite = GameManager.ins.Enimedamages[GameManager.currentenemy].Esprites[3];
-            GameObject obj1 = Instantiate(GameManager.ins.eblood, obj.transform.position, obj.transform.rotation) as GameObject;
+            Instantiate(GameManager.ins.eblood, obj.transform.position, obj.transform.rotation);
             GameManager.ins.hitaudio.GetComponent<AudioSource>().Play();
             GameManager.ins.Enemyhealt = GameManager.ins.Enemyhealt - 2;
             GameManager.ins.coincount = GameManager.ins.coincount + 2;
-            GameManager.ins.temmp.Add(Instantiate(GameManager.ins.coin, obj.transform.position, Quaternion.identity) as GameObject);
+            GameManager.ins.temmp.Add(Instantiate(GameManager.ins.coin, obj.transform.position, Quaternion.identity));
             PlayerPrefs.SetInt("coin", GameManager.ins.coincount);
             GameManager.ins.score+=2;
-            GameManager.ins.temmp1.Add(Instantiate(GameManager.ins.scoreimages[1], obj.transform.position, Quaternion.identity) as GameObject);
+            GameManager.ins.temmp1.Add(Instantiate(GameManager.ins.scoreimages[1], obj.transform.position, Quaternion.identity));
             if (GameManager.isSlomo && GameManager.ins.Enemyhealt<=0)
             {
                 EnemyController.ishooting = false;
@@ -150,8 +150,8 @@ public class Bullet : MonoBehaviour
             GameManager.ins.coincount = GameManager.ins.coincount + 2;
             PlayerPrefs.SetInt("coin", GameManager.ins.coincount);
             GameManager.ins.score += 5;
-            GameManager.ins.temmp1.Add(Instantiate(GameManager.ins.scoreimages[4], obj.transform.position, Quaternion.identity) as GameObject);
-            GameManager.ins.temmp.Add(Instantiate(GameManager.ins.coin, obj.transform.position, Quaternion.identity) as GameObject);
+            GameManager.ins.temmp1.Add(Instantiate(GameManager.ins.scoreimages[4], obj.transform.position, Quaternion.identity));
+            GameManager.ins.temmp.Add(Instantiate(GameManager.ins.coin, obj.transform.position, Quaternion.identity));
             // Eischest marks that the chest sprite (child 5) was already damaged: the first chest
             // or head hit uses sprite 1 or 0, later ones use sprite 6.
             if (GameManager.Eischest == false)
@@ -166,7 +166,7 @@ public class Bullet : MonoBehaviour
             
             
             // Blood is offset from the hit point by (0.5, 0.5) here and (0.5, 0.2) for the head.
-            GameObject obj1 = Instantiate(GameManager.ins.eblood, obj.transform.position + new Vector3(0.5f, 0.5f, 0f), obj.transform.rotation) as GameObject;
+            Instantiate(GameManager.ins.eblood, obj.transform.position + new Vector3(0.5f, 0.5f, 0f), obj.transform.rotation);
          
             if (GameManager.isSlomo && GameManager.ins.Enemyhealt <= 0)
             {
@@ -191,7 +191,7 @@ public class Bullet : MonoBehaviour
             // no longer trigger it, as the check is ==.
             GameManager.ins.headshot++;
             GameManager.ins.score += 10;
-            GameManager.ins.temmp1.Add(Instantiate(GameManager.ins.scoreimages[9], obj.transform.position, Quaternion.identity) as GameObject);
+            GameManager.ins.temmp1.Add(Instantiate(GameManager.ins.scoreimages[9], obj.transform.position, Quaternion.identity));
             if (GameManager.ins.headshot==3)
             {
                 // With 3 headshots giving 30 score, any further requirement has to come from other
@@ -215,7 +215,7 @@ public class Bullet : MonoBehaviour
 
             }
             print(GameManager.ins.headshot);
-            GameObject obj1 =Instantiate(GameManager.ins.eblood, obj.transform.position + new Vector3(0.5f, 0.2f, 0f), obj.transform.rotation) as GameObject;
+            Instantiate(GameManager.ins.eblood, obj.transform.position + new Vector3(0.5f, 0.2f, 0f), obj.transform.rotation);
             if (GameManager.isSlomo && GameManager.ins.Enemyhealt <= 0)
             {
                 EnemyController.ishooting = false;
@@ -239,16 +239,16 @@ public class Bullet : MonoBehaviour
             // change.
             EnemyController.ishooting = false;
             GameManager.ins.score++;
-            GameManager.ins.temmp1.Add(Instantiate(GameManager.ins.scoreimages[0], obj.transform.position, Quaternion.identity) as GameObject);
+            GameManager.ins.temmp1.Add(Instantiate(GameManager.ins.scoreimages[0], obj.transform.position, Quaternion.identity));
         }
         else if (obj.collider.tag == ("ehips"))
         {
             GameManager.ins.hitaudio.GetComponent<AudioSource>().Play();
             obj.collider.GetComponent<SpriteRenderer>().sprite = GameManager.ins.Enimedamages[GameManager.currentenemy].Esprites[2];
-            GameObject obj1=Instantiate(GameManager.ins.eblood, obj.transform.position, obj.transform.rotation) as GameObject;
+            Instantiate(GameManager.ins.eblood, obj.transform.position, obj.transform.rotation);
             GameManager.ins.Enemyhealt = GameManager.ins.Enemyhealt - 5;
             GameManager.ins.score+=5;
-            GameManager.ins.temmp1.Add(Instantiate(GameManager.ins.scoreimages[2], obj.transform.position, Quaternion.identity) as GameObject);
+            GameManager.ins.temmp1.Add(Instantiate(GameManager.ins.scoreimages[2], obj.transform.position, Quaternion.identity));
             if (GameManager.isSlomo && GameManager.ins.Enemyhealt<=0)
             {
                 EnemyController.ishooting = false;
@@ -267,7 +267,7 @@ public class Bullet : MonoBehaviour
             // Player hits lower healt and set player sprites from playerdamages indexed by
             // Menu.currentplayer; they never add score or coins.
             GameManager.ins.isdown = true;
-            GameObject b = Instantiate(GameManager.ins.armblood, obj.transform.position+new Vector3(0f,0f,-0.1f), obj.transform.rotation) as GameObject;
+            GameObject b = Instantiate(GameManager.ins.armblood, obj.transform.position+new Vector3(0f,0f,-0.1f), obj.transform.rotation);
             // The blood is parented to the body so it moves with the loosened ragdoll.
             b.transform.parent = obj.transform.parent;
             obj.collider.GetComponent<Rigidbody2D>().constraints = RigidbodyConstraints2D.None;
@@ -324,13 +324,13 @@ public class Bullet : MonoBehaviour
             if (!GameManager.ischest)
             {
                 obj.collider.GetComponent<SpriteRenderer>().sprite = GameManager.ins.playerdamages[Menu.currentplayer].sprites[0];
-                GameObject b = Instantiate(GameManager.ins.faceblood, obj.transform.position + new Vector3(0f, 0f, -0.1f), obj.transform.rotation) as GameObject;
+                GameObject b = Instantiate(GameManager.ins.faceblood, obj.transform.position + new Vector3(0f, 0f, -0.1f), obj.transform.rotation);
                 b.transform.parent = obj.transform.parent;
             }
             else
             {
                 obj.collider.GetComponent<SpriteRenderer>().sprite = GameManager.ins.playerdamages[Menu.currentplayer].sprites[1];
-                GameObject b = Instantiate(GameManager.ins.faceblood, obj.transform.position + new Vector3(0f, 0f, -0.1f), obj.transform.rotation) as GameObject;
+                Instantiate(GameManager.ins.faceblood, obj.transform.position + new Vector3(0f, 0f, -0.1f), obj.transform.rotation);
             }
             GameManager.ischest = true;
         }

@@ -322,7 +322,7 @@ public class GameManager : MonoBehaviour {
 		// down. Holding the button does not keep firing.
 		if (Input.GetMouseButtonDown (0)) {
 
-				GameObject bll = Instantiate (bullet, bulletpos[Menu.currentplayer].transform.position, bulletpos[Menu.currentplayer].transform.rotation) as GameObject;
+				Instantiate (bullet, bulletpos[Menu.currentplayer].transform.position, bulletpos[Menu.currentplayer].transform.rotation);
 				playerbullet--;
 			}
 		
