@@ -259,16 +259,16 @@ public class GameManager : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// bnam is the string set on each UI button; strings that match no branch do nothing.
+	/// name is the string set on each UI button; strings that match no branch do nothing.
 	/// </summary>
-	public void Buttons(string bnam)
+	public void Buttons(string name)
 	{
-		if (bnam == "next") {
+		if (name == "next") {
 			Time.timeScale = 1;
 			islevelcompleted = true;
 			Application.LoadLevel (1);
 		} 
-		else  if (bnam == "menu") {
+		else  if (name == "menu") {
 			Time.timeScale = 1;
 			islevelcompleted = false;
 			AdsManager.Instance.ShowInterstitial();
@@ -276,12 +276,12 @@ public class GameManager : MonoBehaviour {
 			Invoke ("loading",1);
 
 		}
-		else  if (bnam == "retry") {
+		else  if (name == "retry") {
 			Time.timeScale = 1;
 			Application.LoadLevel (Application.loadedLevel);
 
 		}
-		else  if (bnam == "pause") {
+		else  if (name == "pause") {
 			// Pausing sets the time scale to 0. Invoke uses scaled time, so resume sets the scale
 			// back to 1 in the same call, which lets the 0.05 s paud callback run.
 			showpauseads ();
@@ -290,7 +290,7 @@ public class GameManager : MonoBehaviour {
 			pause1.SetActive (true);
 		} 
 
-		else  if (bnam == "resume") {
+		else  if (name == "resume") {
 			Invoke("paud",0.05f);
 			AdsManager.Instance.Nativealargedestroy();
 			AdsManager.Instance.HideBanner();

@@ -360,8 +360,8 @@ public ScrollRect LevelRect;
 
 	}
 
-	public void Level_score(int xcore)
-	{xscore = xcore;
+	public void Level_score(int score)
+	{xscore = score;
 
 	}
 
