@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The duel's jobs, scene 2, and the rules of its hits and endings.</summary>
+/// <summary>The duel, scene 2: its play and the rules of its hits and endings.</summary>
 public class DuelTests : Play
 {
 	[Fact]

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The menu's jobs, scene 1.</summary>
+/// <summary>The menu, scene 1.</summary>
 public class MenuTests : Play
 {
 	[Fact]
